@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component that adds nothing to csComponent.
+/// </summary>
+public class csGame : csComponent {}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members and only derives from csComponent.
+/// </summary>
+public class csTutorials : csComponent
+{
+}
