@@ -37,6 +37,7 @@ namespace UnityEngine
         /// <summary>Destroys everything, then starts over at time 0 with empty saved data in memory.</summary>
         public static void Reset(int _seed = 0)
         {
+            PlayerPrefs._Reset();
             DestroyAll(true);
             _scenes.Clear();
             _sceneToLoad = null;

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the start does, on a saved-data file of its own, and drives it by typed commands.</summary>
+public abstract class csGameTest
+{
+    protected readonly string _prefsFile = Path.Combine(Path.GetTempPath(), "spellduel-test.prefs");
+
+    protected csGameTest()
+    {
+        File.Delete(_prefsFile);
+        Advertisement.result = ShowResult.Finished;
+        csConsole.Start(_prefsFile);
+    }
+
+    /// <summary>Types the commands and returns the last screen printed.</summary>
+    protected static string Do(params string[] _commands)
+    {
+        string _screen = null;
+        foreach (string _command in _commands)
+        {
+            _screen = csConsole.Execute(_command);
+        }
+        return _screen;
+    }
+
+    protected static GameObject Named(string _name) => Host.objects.First(_o => _o.name == _name);
+
+    protected static T Get<T>(string _name) => Named(_name).GetComponent<T>();
+
+    protected static string Drag(Vector3 _from, Vector3 _to) => Do($"drag {_from.x:0} {_from.y:0} {_to.x:0} {_to.y:0}");
+
+    protected static csThoughtCard[] Cards(csSpell.ThoughtType _type) => Host.objects.Select(_o => _o.GetComponent<csThoughtCard>()).Where(_c => _c && _c._wrapper.activeInHierarchy && _c.GetThoughtType() == _type).ToArray();
+
+    /// <summary>Drags the finger onto each positive card in turn, as a player does.</summary>
+    protected static void CollectPositives()
+    {
+        for (csThoughtCard[] _cards = Cards(csSpell.ThoughtType.Positive); _cards.Length > 0; _cards = Cards(csSpell.ThoughtType.Positive))
+        {
+            Drag(Named("finger").transform.position, _cards[0].transform.position);
+            Do("wait 0.3");
+        }
+    }
+}
