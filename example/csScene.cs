@@ -262,8 +262,8 @@ public static class csScene
             _contexts.DeactivateCurrentContext();
             _toMenu();
         });
-        _spellPatronus._buttonsSpells.Add(SpellButton("buttonSpellPatronus", _spell._containerNormal.transform, "Cast patronus", _spellPatronus));
-        _spellSpark._buttonsSpells.Add(SpellButton("buttonSpellSpark", _spell._containerNormal.transform, "Cast spark", _spellSpark));
+        _spellPatronus._buttonsSpells.Add(SpellButton("buttonSpellPatronus", _spell._containerNormal.transform, "Cast patronus", _spells, _spellPatronus));
+        _spellSpark._buttonsSpells.Add(SpellButton("buttonSpellSpark", _spell._containerNormal.transform, "Cast spark", _spells, _spellSpark));
         _spell._sliderTime = Bar("sliderTime", _spell._containerSpell.transform, 240f, 780f);
 
         _spell._thoughtCardPrefab = ThoughtCard();
@@ -346,9 +346,9 @@ public static class csScene
         _screen.AddComponent<csHotkey>()._button = _button;
     }
 
-    private static csButtonSpell SpellButton(string _name, Transform _parent, string _label, csSpell _spell)
+    private static csButtonSpell SpellButton(string _name, Transform _parent, string _label, csSpells _spells, csSpell _spell)
     {
-        Button _button = Button(_name, _parent, _label, _spell.BeginSpell);
+        Button _button = Button(_name, _parent, _label, () => _spells.BeginSpell(_spell._name));
         _button.gameObject.SetActive(false);
         return _button.gameObject.AddComponent<csButtonSpell>();
     }

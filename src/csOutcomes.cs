@@ -34,11 +34,12 @@ public class csOutcomes : csComponent
 	}
 
 	/// <summary>
-	/// Unlike the index overload, this one does not tear down the current outcome; the new one (or
-	/// null) takes its place.
+	/// The current outcome is torn down first; the new one (or null) takes its place.
 	/// </summary>
 	public void Generate(csOutcome _prefab)
 	{
+		DestroyCurrentOutcome();
+
 		csOutcome outcome = (_prefab != null) ? Instantiate(_prefab) : null;
 
 		if (outcome)

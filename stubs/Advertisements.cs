@@ -26,7 +26,7 @@ namespace UnityEngine.Advertisements
             return true;
         }
 
-        public static bool IsReady(string placementId)
+        public static bool IsReady(string _placementId)
         {
             return true;
         }
@@ -36,12 +36,12 @@ namespace UnityEngine.Advertisements
             Show(null, null);
         }
 
-        public static void Show(string placementId, ShowOptions showOptions)
+        public static void Show(string _placementId, ShowOptions _showOptions)
         {
-            Debug.Log("Ad shown" + (placementId != null ? " (" + placementId + ")" : "") + ": " + result);
-            if (showOptions != null && showOptions.resultCallback != null)
+            Debug.Log("Ad shown" + (_placementId != null ? " (" + _placementId + ")" : "") + ": " + result);
+            if (_showOptions != null && _showOptions.resultCallback != null)
             {
-                showOptions.resultCallback(result);
+                _showOptions.resultCallback(result);
             }
         }
     }

@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class NativeShare : MonoBehaviour
 {
-    public void ShareScreenshotWithText(string text)
+    public void ShareScreenshotWithText(string _text)
     {
-        Debug.Log("Shared a screenshot with the text: " + text);
+        Debug.Log("Shared a screenshot with the text: " + _text);
     }
 }

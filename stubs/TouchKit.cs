@@ -13,42 +13,42 @@ public class TouchKit : MonoBehaviour
     private static TouchKit _instance;
     private readonly List<TKGestureRecognizer> _recognizers = new List<TKGestureRecognizer>();
 
-    public static void addGestureRecognizer(TKGestureRecognizer recognizer)
+    public static void addGestureRecognizer(TKGestureRecognizer _recognizer)
     {
         if (!_instance)
         {
             _instance = new GameObject("TouchKit").AddComponent<TouchKit>();
         }
-        _instance._recognizers.Add(recognizer);
+        _instance._recognizers.Add(_recognizer);
     }
 
-    internal static float CentimetersToPixels(float centimeters)
+    internal static float CentimetersToPixels(float _centimeters)
     {
-        return centimeters * Screen.dpi / 2.54f;
+        return _centimeters * Screen.dpi / 2.54f;
     }
 
     private void Update()
     {
-        Touch[] touches = Input.touches;
-        foreach (TKGestureRecognizer recognizer in _recognizers.ToArray())
+        Touch[] _touches = Input.touches;
+        foreach (TKGestureRecognizer _recognizer in _recognizers.ToArray())
         {
-            recognizer.Recognize(touches);
+            _recognizer.Recognize(_touches);
         }
     }
 }
 
 public abstract class TKGestureRecognizer
 {
-    internal abstract void Recognize(Touch[] touches);
+    internal abstract void Recognize(Touch[] _touches);
 
     /// <summary>
     /// The touches down this frame (ended and cancelled ones left out) and their mean position.
     /// </summary>
-    protected static List<Touch> TouchesDown(Touch[] touches, out Vector2 center)
+    protected static List<Touch> TouchesDown(Touch[] _touches, out Vector2 _center)
     {
         List<Touch> down = new List<Touch>();
         float x = 0f, y = 0f;
-        foreach (Touch touch in touches)
+        foreach (Touch touch in _touches)
         {
             if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
             {
@@ -57,7 +57,7 @@ public abstract class TKGestureRecognizer
                 y += touch.position.y;
             }
         }
-        center = down.Count > 0 ? new Vector2(x / down.Count, y / down.Count) : Vector2.zero;
+        _center = down.Count > 0 ? new Vector2(x / down.Count, y / down.Count) : Vector2.zero;
         return down;
     }
 }
@@ -84,9 +84,9 @@ public class TKTapRecognizer : TKGestureRecognizer
         return _location;
     }
 
-    internal override void Recognize(Touch[] touches)
+    internal override void Recognize(Touch[] _touches)
     {
-        foreach (Touch touch in touches)
+        foreach (Touch touch in _touches)
         {
             if (touch.phase == TouchPhase.Began && _fingerId < 0)
             {
@@ -131,9 +131,9 @@ public class TKPanRecognizer : TKGestureRecognizer
 
     public event Action<TKPanRecognizer> gestureRecognizedEvent;
 
-    public TKPanRecognizer(float minimumDistanceCm)
+    public TKPanRecognizer(float _minimumDistanceCm)
     {
-        _minimumDistanceCm = minimumDistanceCm;
+        this._minimumDistanceCm = _minimumDistanceCm;
     }
 
     public Vector2 touchLocation()
@@ -141,9 +141,9 @@ public class TKPanRecognizer : TKGestureRecognizer
         return _location;
     }
 
-    internal override void Recognize(Touch[] touches)
+    internal override void Recognize(Touch[] _touches)
     {
-        List<Touch> down = TouchesDown(touches, out _location);
+        List<Touch> down = TouchesDown(_touches, out _location);
         if (down.Count < minimumNumberOfTouches || down.Count == 0)
         {
             _started = _recognized = false;
@@ -191,10 +191,10 @@ public class TKPinchRecognizer : TKGestureRecognizer
 
     public event Action<TKPinchRecognizer> gestureRecognizedEvent;
 
-    internal override void Recognize(Touch[] touches)
+    internal override void Recognize(Touch[] _touches)
     {
-        Vector2 center;
-        List<Touch> down = TouchesDown(touches, out center);
+        Vector2 _center;
+        List<Touch> down = TouchesDown(_touches, out _center);
         if (down.Count != 2)
         {
             _distance = 0f;

@@ -15,6 +15,9 @@ public class csJobTests : csGameTest
         Assert.Equal(0f, Time.timeScale);
         Do("click buttonUnpause", "click buttonTipHide");
         Assert.Equal(1f, Time.timeScale);
+        Time.timeScale = 0.5f;
+        Host.Step();
+        Assert.Equal(0.55f, Time.timeScale, 3);
         Assert.Contains("text textFps: \"60\"", Do("wait 2.1"));
         Assert.False(Named("textTip").activeSelf);
         Do("click buttonLink");
@@ -23,6 +26,9 @@ public class csJobTests : csGameTest
         Assert.Contains("image curtain", Do("click buttonRestart", "wait 1.1"));
         Assert.False(_application);
         Assert.True(Named("application"));
+        PlayerPrefs.SetString("faculty", "faculty_lion");
+        Do("click buttonErase");
+        Assert.Equal("{}", File.ReadAllText(_prefsFile));
         Do("click buttonQuit");
         Assert.True(Host.quit);
     }

@@ -200,6 +200,9 @@ public class csRuleTests : csGameTest
         Assert.Equal(0f, _effect.chromaticAberration);
         Assert.DoesNotContain(Host.objects, _o => _o.name == "death(Clone)");
         Assert.Contains(Host.objects, _o => _o.name == "fall(Clone)");
+        _outcomes.Generate(_outcomes._positiveOutcomesPrefabs[0]);
+        Do("wait 0.1");
+        Assert.DoesNotContain(Host.objects, _o => _o.name == "fall(Clone)");
     }
 
     [Fact]

@@ -363,7 +363,7 @@ namespace UnityEngine
                 bool _copyAll = _all || _type.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo _field in _type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (_field.IsNotSerialized || _field.IsInitOnly || !(_copyAll || _field.IsPublic || _field.IsDefined(typeof(SerializeField))))
+                    if (_field.IsDefined(typeof(NonSerializedAttribute)) || _field.IsInitOnly || !(_copyAll || _field.IsPublic || _field.IsDefined(typeof(SerializeField))))
                     {
                         continue;
                     }
