@@ -174,6 +174,9 @@ public class csJobTests : csGameTest
         Assert.Single(Host.objects, _o => _o.GetComponent<csSoundsContainer>());
         Assert.True(Get<AudioSource>("music").mute);
         Assert.DoesNotContain("music", Do("show"));
+        Get<csApplication>("application").SetCachedTimeScale(0.5f);
+        Do("wait 0.1");
+        Assert.Equal(0.5f, Get<AudioSource>("soundButton").pitch);
         Do("click buttonPause");
         Assert.Equal(1f, Get<AudioSource>("soundButton").pitch);
         Do("click buttonQuit");
