@@ -15,6 +15,7 @@ public abstract class csGameTest
     protected csGameTest()
     {
         File.Delete(_prefsFile);
+        Environment.SetEnvironmentVariable("LANGUAGE", "en_US");
         Advertisement.result = ShowResult.Finished;
         csConsole.Start(_prefsFile);
     }

@@ -154,16 +154,9 @@ public class csJobTests : csGameTest
     public void TextsAreTranslatedByTheMachineLanguage()
     {
         System.Environment.SetEnvironmentVariable("LANGUAGE", "pl_PL");
-        try
-        {
-            csConsole.Start(_prefsFile);
-            Assert.Contains("text textTitle: \"Pojedynek na zaklęcia\"", Do("show"));
-            Assert.Equal("fontPolish", Get<Text>("textTitle").font.name);
-        }
-        finally
-        {
-            System.Environment.SetEnvironmentVariable("LANGUAGE", null);
-        }
+        csConsole.Start(_prefsFile);
+        Assert.Contains("text textTitle: \"Pojedynek na zaklęcia\"", Do("show"));
+        Assert.Equal("fontPolish", Get<Text>("textTitle").font.name);
     }
 
     [Fact]

@@ -210,20 +210,13 @@ public class csRuleTests : csGameTest
     {
         csLocalization _localization = Get<csLocalization>("application");
         Environment.SetEnvironmentVariable("LANGUAGE", "de_DE");
-        try
-        {
-            Assert.Equal("Spell Duel", _localization.GetTranslation("menu_title"));
-            Assert.Equal("fontDefault", _localization.GetFont().name);
-            Assert.Null(_localization.GetTranslation("no_such_key"));
-            Environment.SetEnvironmentVariable("LANGUAGE", "pl_PL");
-            _localization._useOnlyDefaultLanguage = true;
-            Assert.Equal("Spell Duel", _localization.GetTranslation("menu_title"));
-            Assert.Equal("fontLatin", _localization.GetFont().name);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("LANGUAGE", null);
-        }
+        Assert.Equal("Spell Duel", _localization.GetTranslation("menu_title"));
+        Assert.Equal("fontDefault", _localization.GetFont().name);
+        Assert.Null(_localization.GetTranslation("no_such_key"));
+        Environment.SetEnvironmentVariable("LANGUAGE", "pl_PL");
+        _localization._useOnlyDefaultLanguage = true;
+        Assert.Equal("Spell Duel", _localization.GetTranslation("menu_title"));
+        Assert.Equal("fontLatin", _localization.GetFont().name);
     }
 
     [Fact]
