@@ -42,7 +42,7 @@ public abstract class csGameTest
     /// <summary>Drags the finger onto each positive card in turn, as a player does.</summary>
     protected static void CollectPositives()
     {
-        for (csThoughtCard[] _cards = Cards(csSpell.ThoughtType.Positive); _cards.Length > 0; _cards = Cards(csSpell.ThoughtType.Positive))
+        for (int _tries = 0; _tries < 10 && Cards(csSpell.ThoughtType.Positive) is csThoughtCard[] _cards && _cards.Length > 0; _tries++)
         {
             Drag(Named("finger").transform.position, _cards[0].transform.position);
             Do("wait 0.3");

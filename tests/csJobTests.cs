@@ -133,20 +133,24 @@ public class csJobTests : csGameTest
     [Fact]
     public void BonusCollectedTurnsTheCardsStillShownAndEndsTheRoundByTheSwappedCounts()
     {
-        // A seed whose first bonus shows clear of the cards, so the drags meet no negative card.
-        Random.InitState(2);
         Do("click buttonPlay", "click buttonSpellSpark");
         for (int _wait = 0; _wait < 16 && !Named("imageBonusSwap0").activeInHierarchy && !Named("imageBonusSwap1").activeInHierarchy; _wait++)
         {
             Do("wait 0.5");
         }
+        csBonus _bonus = Host.objects.Select(_o => _o.GetComponent<csBonus>()).First(_b => _b && _b.IsActive());
+        int _positives = Cards(csSpell.ThoughtType.Positive).Length;
         int _negatives = Cards(csSpell.ThoughtType.Negative).Length;
-        Transform _bonus = Named(Named("imageBonusSwap0").activeInHierarchy ? "imageBonusSwap0" : "imageBonusSwap1").transform;
-        Drag(Named("finger").transform.position, _bonus.position);
-        Do("wait 0.3");
-        Assert.False(_bonus.gameObject.activeSelf);
+        Assert.NotEqual(_positives, _negatives);
+        _bonus.InteractWithFinger();
+        Assert.False(_bonus.IsActive());
         Assert.Equal(_negatives, Cards(csSpell.ThoughtType.Positive).Length);
-        CollectPositives();
+        Assert.Equal(_positives, Cards(csSpell.ThoughtType.Negative).Length);
+        foreach (csThoughtCard _card in Cards(csSpell.ThoughtType.Positive))
+        {
+            _card.InteractWithTarget();
+        }
+        Do("wait 0.1");
         Assert.Equal(0.5f, Get<Slider>("sliderOpponent").value);
     }
 
