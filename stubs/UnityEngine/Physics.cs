@@ -43,7 +43,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public class Collider : Component
@@ -89,7 +88,7 @@ namespace UnityEngine
                 if (_enter <= _exit && _enter <= _nearest)
                 {
                     _nearest = _enter;
-                    _hit = new RaycastHit { collider = _box, point = _ray.origin + _ray.direction * _enter, distance = _enter };
+                    _hit = new RaycastHit { collider = _box, point = _ray.origin + _ray.direction * _enter };
                 }
             }
             return _hit.collider;

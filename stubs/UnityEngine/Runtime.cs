@@ -81,7 +81,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13
     }
 
@@ -149,7 +148,6 @@ namespace UnityEngine
         internal static readonly HashSet<string> _buttonsDown = new HashSet<string>();
 
         public static Touch[] touches => _touches;
-        public static int touchCount => _touches.Length;
         public static bool GetButtonDown(string _name) => _buttonsDown.Contains(_name);
 
         internal static void _Clear()
