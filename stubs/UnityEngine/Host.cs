@@ -37,6 +37,7 @@ namespace UnityEngine
         /// <summary>Destroys everything, then starts over at time 0 with empty saved data in memory.</summary>
         public static void Reset(int _seed = 0)
         {
+            // Let go of the saved-data file first, so what OnDestroy saves does not reach it.
             PlayerPrefs._Reset();
             DestroyAll(true);
             _scenes.Clear();
