@@ -117,22 +117,21 @@ public static class csConsole
         _screen.AppendLine($"=== {(_gui ? _gui.GetCurrentActivityName() : string.Empty)} === time {Time.time:0.00} s, time scale {Time.timeScale:0.00}");
         foreach (GameObject _object in Host.objects.Where(_o => _o.activeInHierarchy))
         {
-            string _at = " at " + At(_object);
             if (_object.GetComponent<Button>() is Button _button && _button.enabled)
             {
                 _screen.AppendLine($"  [{_object.name}] {_object.GetComponentInChildren<Text>()?.text}");
             }
             else if (_object.GetComponent<Text>() is Text _text && !(_object.transform.parent && _object.transform.parent.GetComponent<Button>()))
             {
-                _screen.AppendLine($"  text {_object.name}: \"{_text.text}\"{_at} {_text.color}");
+                _screen.AppendLine($"  text {_object.name}: \"{_text.text}\" at {At(_object)} {_text.color}");
             }
             else if (_object.GetComponent<TextMesh>() is TextMesh _mesh)
             {
-                _screen.AppendLine($"  text {_object.name}: \"{_mesh.text}\"{_at}");
+                _screen.AppendLine($"  text {_object.name}: \"{_mesh.text}\" at {At(_object)}");
             }
             if (_object.GetComponent<Image>() is Image _image && _image.sprite && _image.color.a > 0.001f)
             {
-                _screen.AppendLine($"  image {_object.name} {_image.sprite.name}{_at} {_image.color}");
+                _screen.AppendLine($"  image {_object.name} {_image.sprite.name} at {At(_object)} {_image.color}");
             }
             if (_object.GetComponent<Slider>() is Slider _slider)
             {

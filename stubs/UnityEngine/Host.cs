@@ -221,10 +221,15 @@ namespace UnityEngine
                     }
                     if (!_gameObject.activeInHierarchy)
                     {
-                        _coroutines.ForEach(_c => _c._done |= _c._owner == _behaviour);
+                        StopCoroutines(_behaviour);
                     }
                 }
             }
+        }
+
+        private static void StopCoroutines(MonoBehaviour _behaviour)
+        {
+            _coroutines.ForEach(_c => _c._done |= _c._owner == _behaviour);
         }
 
         /// <summary>Calls a message method found by name whatever its access, in base classes too.</summary>
@@ -298,7 +303,7 @@ namespace UnityEngine
                 if (_component is MonoBehaviour _behaviour)
                 {
                     _behaviours.Remove(_behaviour);
-                    _coroutines.ForEach(_c => _c._done |= _c._owner == _behaviour);
+                    StopCoroutines(_behaviour);
                 }
             }
             foreach (GameObject _dead in _tree)
