@@ -145,6 +145,7 @@ public class csSpell : csComponent
             if (_ActivitySpell._imageThoughts)
             {
                 _ActivitySpell._imageThoughts.gameObject.SetActive(true);
+                StartPermutateThoughts();
             }
 
             if (_ActivitySpell._positiveOutcome)
@@ -236,6 +237,7 @@ public class csSpell : csComponent
             if (_ActivitySpell._imageThoughts)
             {
                 _ActivitySpell._imageThoughts.gameObject.SetActive(false);
+                StopPermutateThoughts();
             }
 
             if (_ActivitySpell._containerNormal)

@@ -39,12 +39,23 @@ public abstract class csGameTest
 
     protected static csThoughtCard[] Cards(csSpell.ThoughtType _type) => Host.objects.Select(_o => _o.GetComponent<csThoughtCard>()).Where(_c => _c && _c._wrapper.activeInHierarchy && _c.GetThoughtType() == _type).ToArray();
 
-    /// <summary>Drags the finger onto each positive card in turn, as a player does.</summary>
+    /// <summary>Drags the finger onto each positive card in turn, as a player does, along a path clear of the negative cards and the bonuses.</summary>
     protected static void CollectPositives()
     {
-        for (int _tries = 0; _tries < 10 && Cards(csSpell.ThoughtType.Positive) is csThoughtCard[] _cards && _cards.Length > 0; _tries++)
+        for (int _tries = 0; _tries < 40 && Cards(csSpell.ThoughtType.Positive) is csThoughtCard[] _cards && _cards.Length > 0; _tries++)
         {
-            Drag(Named("finger").transform.position, _cards[0].transform.position);
+            Vector3 _finger = Named("finger").transform.position;
+            GameObject[] _obstacles = Cards(csSpell.ThoughtType.Negative).Select(_card => _card.gameObject).Concat(Host.objects.Where(_o => _o.name.StartsWith("imageBonus") && _o.activeInHierarchy)).ToArray();
+            csThoughtCard _clear = _cards.FirstOrDefault(_card => _obstacles.All(_o => Enumerable.Range(0, 11).Min(_i => (Vector3.Lerp(_finger, _card.transform.position, _i / 10f) - _o.transform.position).magnitude) > 80f));
+            if (_clear)
+            {
+                Drag(_finger, _clear.transform.position);
+            }
+            else if (_finger.y > 200f)
+            {
+                // Cards wander over the upper half only, so a finger left among them is moved down out of their way.
+                Drag(_finger, new Vector3(_finger.x, 150f, 0f));
+            }
             Do("wait 0.3");
         }
     }

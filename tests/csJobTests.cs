@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -117,13 +118,24 @@ public class csJobTests : csGameTest
         string _screen = Do("click buttonPlay", "click buttonSpellSpark");
         Assert.Contains("text textSpellStart: \"Gather your thoughts...\"", _screen);
         Assert.NotEmpty(Cards(csSpell.ThoughtType.Negative));
+        csSpell _spark = Get<csSpell>("spellSpark");
+        string[] _thoughts = _spark._imagesPositiveThoughts.Concat(_spark._imagesNegativeThoughts).Select(_sprite => _sprite.name).ToArray();
+        string[] _shown = new[] { _screen }.Concat(Enumerable.Range(0, 5).Select(_ => Do("wait 0.1"))).Select(_s => Regex.Match(_s, "image imageThoughts (\\S+)").Groups[1].Value).ToArray();
+        Assert.All(_shown, _name => Assert.Contains(_name, _thoughts));
+        Assert.True(_shown.Distinct().Count() > 1);
         CollectPositives();
-        Assert.Equal(0.5f, Get<Slider>("sliderOpponent").value);
-        Assert.Equal(1f, Get<Slider>("sliderPlayer").value);
-        Do("click buttonSpellSpark");
-        CollectPositives();
-        _screen = Do("wait 0.6");
+        Sprite _lastThought = Get<Image>("imageThoughts").sprite;
+        Assert.DoesNotContain("image imageThoughts", Do("wait 0.2"));
+        Assert.Same(_lastThought, Get<Image>("imageThoughts").sprite);
+        // The cards wander at random, so a round can be lost; the player has three lives to the opponent's two.
+        for (int _casts = 1; _casts < 4 && !_screen.Contains("=== activityOutcome ==="); _casts++)
+        {
+            Do("click buttonSpellSpark");
+            CollectPositives();
+            _screen = Do("wait 0.6");
+        }
         Assert.Contains("=== activityOutcome ===", _screen);
+        Assert.Equal(0f, Get<Slider>("sliderOpponent").value);
         Assert.Matches("text textOutcomeHeader: \"(Sparks fly!|Your shield holds!)\"", _screen);
         Assert.Contains("soundVictory", _screen);
         Assert.Equal(2, PlayerPrefs.GetInt("levels_active"));
@@ -133,6 +145,7 @@ public class csJobTests : csGameTest
     [Fact]
     public void BonusCollectedTurnsTheCardsStillShownAndEndsTheRoundByTheSwappedCounts()
     {
+        Get<csBonuses>("bonuses")._bonusActivationProbability = 1f;
         Do("click buttonPlay", "click buttonSpellSpark");
         for (int _wait = 0; _wait < 16 && !Named("imageBonusSwap0").activeInHierarchy && !Named("imageBonusSwap1").activeInHierarchy; _wait++)
         {
