@@ -147,10 +147,6 @@ public class csJobTests : csGameTest
     {
         Get<csBonuses>("bonuses")._bonusActivationProbability = 1f;
         Do("click buttonPlay", "click buttonSpellSpark");
-        for (int _wait = 0; _wait < 16 && !Named("imageBonusSwap0").activeInHierarchy && !Named("imageBonusSwap1").activeInHierarchy; _wait++)
-        {
-            Do("wait 0.5");
-        }
         csBonus _bonus = Host.objects.Select(_o => _o.GetComponent<csBonus>()).First(_b => _b && _b.IsActive());
         int _positives = Cards(csSpell.ThoughtType.Positive).Length;
         int _negatives = Cards(csSpell.ThoughtType.Negative).Length;
