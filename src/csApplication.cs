@@ -274,9 +274,9 @@ public class csApplication : csComponent
         
         if(this._fpsDisplay)
         {
-            // Exponential moving average of frame time with weight 0.1; a steady 0.016 s frame
-            // settles near 62.5 fps.
-            this._fpsDeltaTime += ((Time.deltaTime - this._fpsDeltaTime) * 0.1f);
+            // Exponential moving average of real frame time with weight 0.1; a steady 0.016 s frame
+            // settles near 62.5 fps, whatever the time scale.
+            this._fpsDeltaTime += ((Time.unscaledDeltaTime - this._fpsDeltaTime) * 0.1f);
 
             if(this._gui)
             {

@@ -79,9 +79,10 @@ public class csCamera : csComponent
     /// <summary>
     /// Executed before the first frame.
     /// </summary>
-    protected void Start()
+    protected void Awake()
     {
-        // Saves the resting displacement; each shake returns to it when it ends.
+        // Saves the resting displacement before OnEnable can start a shake; each shake returns to
+        // it when it ends.
         if(this._attach && this._attach.transform)
         {
             this._initialAttachPosition = this._attach.transform.position;
@@ -194,8 +195,7 @@ public class csCamera : csComponent
     /// </summary>
     protected void OnEnable()
     {
-        // OnEnable runs before Start, so a first shake here uses the zero displacement set before
-        // Start captures the real one.
+        // Awake runs before OnEnable, so a first shake here already returns to the real displacement.
         if(this._autoShake)
         {
             this.StartShake();

@@ -23,6 +23,12 @@ public class csConstantTransform : csComponent {
 	}
 
 	void
+	OnEnable() {
+		// The unscaled path measures from when the object was enabled, not from startup.
+		this._updateLast = Time.realtimeSinceStartup;
+	}
+
+	void
 	FixedUpdate() {
 		if (!this._useRigidbodyMovement) {
 			this.UpdateTransform();
@@ -31,7 +37,7 @@ public class csConstantTransform : csComponent {
 			this.UpdateRigidbody();
 		}
 		// Recorded after every step so the unscaled path measures real seconds since the previous
-		// FixedUpdate; the very first step measures from startup.
+		// FixedUpdate; the first step after an enable measures from OnEnable.
 		this._updateLast = Time.realtimeSinceStartup;
 	}
 

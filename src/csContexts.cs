@@ -37,6 +37,7 @@ public class csContexts : csComponent {
 	DeactivateCurrentContext() {
 		if (this._contextCurrent) {
 			this._contextCurrent.DeactivateContext();
+			this._contextCurrent = null;
 		}
 	}
 

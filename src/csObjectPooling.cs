@@ -125,6 +125,15 @@ public class csObjectPooling : csComponent
 			}
 		}
 
+		// A pending delayed push is cancelled, so it cannot deactivate the copy just handed out.
+		Coroutine coroutine;
+
+		if (instance != null && _coroutines != null && _coroutines.TryGetValue(instance, out coroutine))
+		{
+			StopCoroutine(coroutine);
+			_coroutines.Remove(instance);
+		}
+
 		return instance;
 	}
 
@@ -147,10 +156,17 @@ public class csObjectPooling : csComponent
 	{
 		Coroutine coroutine = StartCoroutine(PushInstanceAfterEnumerator(_gameObject, _time));
 
-		// Only the first coroutine per object is recorded, but every call still pushes the object
-		// after its delay.
-		if (_coroutines != null && !_coroutines.ContainsKey(_gameObject))
-			_coroutines.Add(_gameObject, coroutine);
+		// One push is pending per object: a new call replaces the one recorded before it, and
+		// PopInstance cancels it.
+		if (_coroutines != null)
+		{
+			Coroutine pending;
+
+			if (_coroutines.TryGetValue(_gameObject, out pending))
+				StopCoroutine(pending);
+
+			_coroutines[_gameObject] = coroutine;
+		}
 	}
 
 	protected IEnumerator PushInstanceAfterEnumerator(GameObject _gameObject, float _time)

@@ -31,9 +31,9 @@ public class csOutcome : csComponent
 		{
 			csLocalization localization = csClassFetcher<csLocalization>.GetInstance();
 
-			// Without csLocalization the keys are shown unchanged.
-			string headerPhrase = localization ? localization.GetTranslation(_headerPhrase) : _headerPhrase;
-			string footerPhrase = localization ? localization.GetTranslation(_footerPhrase) : _footerPhrase;
+			// Without csLocalization, or without a translation, the keys are shown unchanged.
+			string headerPhrase = localization ? (localization.GetTranslation(_headerPhrase) ?? _headerPhrase) : _headerPhrase;
+			string footerPhrase = localization ? (localization.GetTranslation(_footerPhrase) ?? _footerPhrase) : _footerPhrase;
 
 			if (_ActivityOutcome._textHeader)
 				_ActivityOutcome._textHeader.text = headerPhrase.Replace("<NEWLINE>", Environment.NewLine);

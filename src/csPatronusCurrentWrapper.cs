@@ -77,7 +77,7 @@ public class csPatronusCurrentWrapper : csComponent
     {
         if(this._patronusOutcome)
         {
-            Destroy(this._patronusOutcome);
+            Destroy(this._patronusOutcome.gameObject);
             this._patronusOutcome = null;
         }
     }

@@ -196,9 +196,9 @@ public class csThoughtCard : csComponent
                 InteractWithTarget();
             }
 
-            // The card retargets once per _timeUpdateDelay. Because _timeLastUpdate starts at
-            // negative infinity, it also retargets on the first frame.
-            if (Time.time - _timeLastUpdate >= _timeUpdateDelay)
+            // Otherwise the card retargets once per _timeUpdateDelay. Because _timeLastUpdate starts
+            // at negative infinity, it also retargets on the first frame.
+            else if (Time.time - _timeLastUpdate >= _timeUpdateDelay)
             {
                 _timeLastUpdate = Time.time;
 

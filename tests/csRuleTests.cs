@@ -30,11 +30,18 @@ public class csRuleTests : csGameTest
         Do("wait 0.6");
         Assert.False(_second.activeSelf);
         Assert.Same(_second, _pool.PopInstance("coin"));
+        _pool.PushInstanceAfter(_second, 1f);
+        _pool.PushInstanceAfter(_second, 1f);
+        _pool.PushInstance(_second);
+        Assert.Same(_second, _pool.PopInstance("coin"));
+        Do("wait 1.1");
+        Assert.True(_second.activeSelf);
     }
 
     [Fact]
     public void MotionHelpersFollowMoveStopEffectsAndPlaceTheFinish()
     {
+        Do("wait 1");
         Transform _target = new GameObject("target").transform;
         _target.position = new Vector3(1f, 2f, 0f);
         csAttachToTransform _follower = new GameObject("follower").AddComponent<csAttachToTransform>();
@@ -185,7 +192,7 @@ public class csRuleTests : csGameTest
     }
 
     [Fact]
-    public void DeathOutcomeSetsTheCameraEffectsUntilTheNextOutcomeTearsItDown()
+    public void OutcomesSetCameraEffectsUntilTornDownShowUntranslatedKeysAndShakesEndAtRest()
     {
         csOutcomes _outcomes = Get<csOutcomes>("outcomesSpark");
         VignetteAndChromaticAberration _effect = Get<VignetteAndChromaticAberration>("camera");
@@ -200,9 +207,20 @@ public class csRuleTests : csGameTest
         Assert.Equal(0f, _effect.chromaticAberration);
         Assert.DoesNotContain(Host.objects, _o => _o.name == "death(Clone)");
         Assert.Contains(Host.objects, _o => _o.name == "fall(Clone)");
+        _outcomes._positiveOutcomesPrefabs[0]._footerPhrase = "no_such_key";
         _outcomes.Generate(_outcomes._positiveOutcomesPrefabs[0]);
         Do("wait 0.1");
         Assert.DoesNotContain(Host.objects, _o => _o.name == "fall(Clone)");
+        Assert.Equal("no_such_key", Get<Text>("textOutcomeFooter").text);
+        GameObject _shaker = new GameObject("shaker");
+        _shaker.SetActive(false);
+        csCamera _autoShaking = _shaker.AddComponent<csCamera>();
+        _autoShaking._autoShake = true;
+        _autoShaking._attach = _shaker.AddComponent<csAttachToTransform>();
+        _autoShaking._attach._displacement = Vector3.up;
+        _shaker.SetActive(true);
+        Do("wait 1");
+        Assert.Equal(Vector3.up, _autoShaking._attach._displacement);
     }
 
     [Fact]

@@ -100,6 +100,7 @@ namespace UnityEngine
         {
             LoadPendingScene();
             Time.deltaTime = _seconds * Time.timeScale;
+            Time.unscaledDeltaTime = _seconds;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += _seconds;
             foreach (MonoBehaviour _behaviour in _behaviours.ToArray())
