@@ -19,7 +19,7 @@ public abstract class csBonus : csComponent
     /// Gets the _bonuses.
     /// </summary>
     /// <value>The _bonuses._bonuses.</value>
-    protected csBonuses _Contexts
+    protected csBonuses _Bonuses
     {
         get
         {

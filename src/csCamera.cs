@@ -170,7 +170,7 @@ public class csCamera : csComponent
     }
     
     /// <summary>
-    /// Sets the chromatic abberation.
+    /// Sets the chromatic aberration.
     /// </summary>
     /// <param name="_value">The _value.</param>
     public void SetChromaticAberration(float _value)
@@ -182,10 +182,10 @@ public class csCamera : csComponent
     }
     
     /// <summary>
-    /// Gets the chromatic _abberation.
+    /// Gets the chromatic aberration.
     /// </summary>
-    /// <returns>The chromatic _abberation.</returns>
-    public float GetChromaticAbberation()
+    /// <returns>The chromatic aberration.</returns>
+    public float GetChromaticAberration()
     {
         return this._vignetteAndChromaticAberration != null ? this._vignetteAndChromaticAberration.chromaticAberration : 0f;
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class csOutcomeDeath : csOutcome
 {
 	private float _initialCameraShakeIntensity = 0.0f;
-	private float _initialCameraChromaticAbberation = 0.0f;
+	private float _initialCameraChromaticAberration = 0.0f;
 
 	public float _cameraShakeIntensity = 0.01f;
 	public float _cameraChromaticAbberation = 32.0f;
@@ -28,7 +28,7 @@ public class csOutcomeDeath : csOutcome
 			// The camera's current values are kept so DeactivateOutcome can restore them. A second
 			// activation before deactivation would overwrite them.
 			_initialCameraShakeIntensity = camera.GetShakeIntensity();
-			_initialCameraChromaticAbberation = camera.GetChromaticAbberation();
+			_initialCameraChromaticAberration = camera.GetChromaticAberration();
 
 			camera.SetShakeIntensity(_cameraShakeIntensity);
 			camera.SetChromaticAberration(_cameraChromaticAbberation);
@@ -45,7 +45,7 @@ public class csOutcomeDeath : csOutcome
 		if (camera)
 		{
 			camera.SetShakeIntensity(_initialCameraShakeIntensity);
-			camera.SetChromaticAberration(_initialCameraChromaticAbberation);
+			camera.SetChromaticAberration(_initialCameraChromaticAberration);
 			camera.StopShake();
 		}
 	}

@@ -41,7 +41,7 @@ public class csSpell : csComponent
     public float _positiveThoughtDefaultProbability = 0.5f;
     private ThoughtType _currentThoughtType = ThoughtType.Positive;
 
-    private Coroutine _permutateThoughtsCourotine = null;
+    private Coroutine _permutateThoughtsCoroutine = null;
     private int _negativeThoughtsNumber = 0;
     private int _positiveThoughtsNumber = 0;
     private bool _collidedWithNegativeThought = false;
@@ -362,14 +362,14 @@ public class csSpell : csComponent
 
     private void StartPermutateThoughts()
     {
-        _permutateThoughtsCourotine = StartCoroutine(PermutateThoughtsHelper());
+        _permutateThoughtsCoroutine = StartCoroutine(PermutateThoughtsHelper());
     }
 
     private void StopPermutateThoughts()
     {
-        if (_permutateThoughtsCourotine != null)
+        if (_permutateThoughtsCoroutine != null)
         {
-            StopCoroutine(_permutateThoughtsCourotine);
+            StopCoroutine(_permutateThoughtsCoroutine);
         }
     }
 

@@ -33,7 +33,7 @@ public class csSpellPatronus : csSpell
     /// <summary>
     /// Gets the _patronus.
     /// </summary>
-    /// <returns>Return csOuctome _name</returns>
+    /// <returns>The csOutcome named _name.</returns>
     /// <param name="_name">_name</param>
     public csOutcome GetPatronus(string _name)
     {
