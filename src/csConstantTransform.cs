@@ -59,10 +59,10 @@ public class csConstantTransform : csComponent {
 	UpdateRigidbody() {
 		if (this._rigidbody) {
 			if (this._usePositionTransformation) {
-				this._rigidbody.MovePosition((Vector3)this._rigidbody.position + this._positionTransformation * (this._useTimeScale ? Time.deltaTime : (Time.realtimeSinceStartup - this._updateLast)));
+				this._rigidbody.MovePosition(this._rigidbody.position + this._positionTransformation * (this._useTimeScale ? Time.deltaTime : (Time.realtimeSinceStartup - this._updateLast)));
 			}
 			if (this._useRotationTransformation) {
-				this._rigidbody.MoveRotation((Quaternion)this._rigidbody.rotation * Quaternion.Euler(this._rotationTransformation * (this._useTimeScale ? Time.deltaTime : (Time.realtimeSinceStartup - this._updateLast))));
+				this._rigidbody.MoveRotation(this._rigidbody.rotation * Quaternion.Euler(this._rotationTransformation * (this._useTimeScale ? Time.deltaTime : (Time.realtimeSinceStartup - this._updateLast))));
 			}
 		}
 	}

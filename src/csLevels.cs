@@ -73,9 +73,9 @@ public class csLevels : csComponent {
 	
 	public void
 	PlayCurrentLevel() {
-		csLevel _levelCurrent = this.GetCurrentLevel();
-		if (_levelCurrent) {
-			_levelCurrent.PlayLevel();
+		csLevel _level = this.GetCurrentLevel();
+		if (_level) {
+			_level.PlayLevel();
 		}
 	}
 	
@@ -96,9 +96,9 @@ public class csLevels : csComponent {
 		if (this._levels != null) {
 			this._levels.Clear();
 			// Rebuilt on every enable; disabled levels are skipped and take no index.
-			var _levels = base.transform.GetComponentsInChildren<csLevel>();
-			if (_levels != null) {
-				foreach (var i in _levels) {
+			var _childLevels = base.transform.GetComponentsInChildren<csLevel>();
+			if (_childLevels != null) {
+				foreach (var i in _childLevels) {
 					if (i && i.enabled) {
 						this._levels.Add(i);
 					}

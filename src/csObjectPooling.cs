@@ -48,7 +48,7 @@ public class csObjectPooling : csComponent
 
 			for (int j = 0; j < _objectsCopies[i]; j++)
 			{
-				GameObject instance = Instantiate(_objectsPrefabs[i], Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject instance = Instantiate(_objectsPrefabs[i], Vector3.zero, Quaternion.identity);
 
 				if (instance == null)
 					return;

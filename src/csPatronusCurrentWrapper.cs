@@ -57,7 +57,7 @@ public class csPatronusCurrentWrapper : csComponent
             
             if(_patronusCurrent)
             {
-                this._patronusOutcome = Instantiate(_patronusCurrent, transform.position, transform.rotation) as csOutcome;
+                this._patronusOutcome = Instantiate(_patronusCurrent, transform.position, transform.rotation);
                 
                 if(this._patronusOutcome)
                 {

@@ -227,9 +227,9 @@ public class csThoughtCard : csComponent
 
     private Vector3 GetRandomPointOnScreen()
     {
-            // Screen pixels with the origin at bottom left: x spans the full width, y the upper
-            // half.
-            return Vector3.right * Random.Range(0.0f, (float)Screen.width) + Vector3.up * Random.Range(Screen.height / 2.0f, (float)Screen.height);
+        // Screen pixels with the origin at bottom left: x spans the full width, y the upper
+        // half.
+        return Vector3.right * Random.Range(0.0f, Screen.width) + Vector3.up * Random.Range(Screen.height / 2.0f, Screen.height);
     }
 
     /// <summary>
