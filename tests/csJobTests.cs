@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, through the start's scene and typed commands.</summary>
+/// <summary>One test for each thing the game does, through the start's scene and typed commands.</summary>
 public class csJobTests : csGameTest
 {
     [Fact]
