@@ -66,6 +66,8 @@ public class csOutcomes : csComponent
 			// exists.
 			_outcomeCurrent.DeactivateOutcome();
 			Destroy(_outcomeCurrent.gameObject);
+			// Cleared so the index overload's teardown and Generate's own do not deactivate it twice.
+			_outcomeCurrent = null;
 		}
 	}
 };
